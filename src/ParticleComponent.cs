@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ParticleComponent : MonoBehaviour
+{
+    public float Lifetime;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PauseMenuUIComponent : MonoBehaviour
+{
+    public bool Paused;
+    public bool ShouldRender;
+}

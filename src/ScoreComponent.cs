@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ScoreComponent : MonoBehaviour
+{
+    public int Score;
+    public double CumScore;
+    public int[] TextSeq;
+}
