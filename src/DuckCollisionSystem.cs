@@ -52,7 +52,7 @@ public class DuckCollisionSystem : ComponentSystem
         {
             for (int j = 0; j < knife.Length; j ++)
             {
-                if (Vector2.Distance(ducks.Transforms[i].position, knife.Transforms[j].position) < 0)
+                if (Vector2.Distance(ducks.Transforms[i].position, knife.Transforms[j].position) < hitBoxRadius)
                 {
                     // A long freeze keeps DuckMoveSystem from moving the hidden duck until the
                     // menu reset sets FreezeTime back to 0.

@@ -56,8 +56,7 @@ public class KnifeMoveSystem : ComponentSystem
                 // over or pause.
                 if (knife.InputComponents[i].Sent && gs.GameStateComponents[j].GameState == 1)
                 {
-                    // Moves at 800 units per second; the speed field is not used here.
-                    knife.Transforms[i].position += new Vector3(0, 800f * dt, 0);
+                    knife.Transforms[i].position += new Vector3(0, speed * dt, 0);
                     
                     // Passing y 4 counts as getting through: the knife resets to its resting spot
                     // and scores.
