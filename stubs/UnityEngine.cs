@@ -42,10 +42,7 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
     }
 
-    public class Behaviour : Component
-    {
-        public bool enabled = true;
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour { }
 
