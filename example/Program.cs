@@ -77,6 +77,8 @@ public class Scene
         }
 
         GameObject pauseMenu = new GameObject("Pause menu", typeof(RectTransform));
+        // Off screen, where PauseMenuSystem keeps it while hidden.
+        pauseMenu.transform.position = new Vector3(-10000f, 0f, 0f);
         s.PauseMenu = pauseMenu.AddComponent<PauseMenuScript>();
         s.PauseMenu.pauseMenu = pauseMenu.AddComponent<PauseMenuUIComponent>();
         return s;
