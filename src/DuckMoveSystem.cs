@@ -88,8 +88,8 @@ public class DuckMoveSystem : ComponentSystem
                         {
                             for (int l = 0; l < storage.Length; l ++)
                             {
-                                GameObject feathers = MonoBehaviour.Instantiate(storage.StorageComponents[l].PrefabSmoke);
-                                feathers.transform.position = d.transform.position;
+                                GameObject smoke = MonoBehaviour.Instantiate(storage.StorageComponents[l].PrefabSmoke);
+                                smoke.transform.position = d.transform.position;
                                 ducks.Sprites[k].enabled = true;
                             }
                         }
@@ -216,7 +216,7 @@ public class DuckMoveSystem : ComponentSystem
     }
 
     // update duck speed at random with some probability
-    public void RandomChangeSpeed(float c, int e)
+    public void RandomChangeSpeed(float chance, int i)
     {
         
        
@@ -226,12 +226,12 @@ public class DuckMoveSystem : ComponentSystem
             for (int k = 0; k < storage.Length; k ++)
             {
                 GameObject exclamationPoint = MonoBehaviour.Instantiate(storage.StorageComponents[k].PrefabExclamationPoint);
-                exclamationPoint.transform.position = ducks.DuckComponents[e].transform.position + new Vector3(0, 0.75f);                
+                exclamationPoint.transform.position = ducks.DuckComponents[i].transform.position + new Vector3(0, 0.75f);                
             }
             // Freezes the duck for one second; speed 0 makes OnUpdate roll a new speed afterwards.
-            ducks.DuckComponents[e].FreezeTime = 1;
+            ducks.DuckComponents[i].FreezeTime = 1;
             
-            ducks.DuckComponents[e].Speed = 0f;
+            ducks.DuckComponents[i].Speed = 0f;
             
         }
     }
