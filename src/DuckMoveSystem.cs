@@ -241,6 +241,6 @@ public class DuckMoveSystem : ComponentSystem
     {
         Vector3 target = Random.insideUnitCircle;
         target.x *= 2;
-        return target + (idleSpot);
+        return target + idleSpot;
     }
 }

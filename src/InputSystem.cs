@@ -33,7 +33,7 @@ public class InputSystem : ComponentSystem
     private struct Pause
     {
         public readonly int Length;
-        public ComponentArray<PauseMenuUIComponent> PauseMenuComponent;
+        public ComponentArray<PauseMenuUIComponent> PauseMenuUIComponents;
     }
 
     protected override void OnUpdate()
@@ -43,7 +43,7 @@ public class InputSystem : ComponentSystem
         {
             // Clicks do nothing while paused; this reads only the first pause menu, so one must
             // exist.
-            if (!pause.PauseMenuComponent[0].Paused)
+            if (!pause.PauseMenuUIComponents[0].Paused)
             {
                 for (int i = 0; i < gs.Length; i ++) 
                 {
